@@ -1,0 +1,9 @@
+using System;
+
+namespace Util.Extensions
+{
+    public static class GuidExtensions
+    {
+        public static bool isNotEmpty(this Guid valor) => valor != Guid.Empty;
+    }
+}
