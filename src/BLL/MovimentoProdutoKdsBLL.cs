@@ -22,7 +22,7 @@ namespace BLL
                 ? new[] { StatusProdutoKdsEnumerator.EmAberto, StatusProdutoKdsEnumerator.Pronto, StatusProdutoKdsEnumerator.Cancelado }
                 : new[] { (StatusProdutoKdsEnumerator)config.StatusParaBusca };
             var pedidos = CommonBLL.listar(
-                "SELECT Ide, Pedido, Filial, Produto, Quantidade, Status, DataHora FROM Movimento_Produto_Kds WHERE " + getFiltro(config, status) + " ORDER BY DataHora, rowid",
+                "SELECT Ide, Pedido, Filial, Produto, Quantidade, Status FROM Movimento_Produto_Kds WHERE " + getFiltro(config, status) + " ORDER BY DataHora, rowid",
                 r => new MovimentoProdutoKds
                 {
                     Ide = r.GetGuid(0),
@@ -30,8 +30,7 @@ namespace BLL
                     Filial = r.GetInt32(2),
                     Produto = r.GetString(3),
                     Quantidade = r.GetDecimal(4),
-                    Status = (StatusProdutoKdsEnumerator)r.GetInt32(5),
-                    DataHora = r.GetDateTime(6)
+                    Status = (StatusProdutoKdsEnumerator)r.GetInt32(5)
                 })
                 .GroupBy(i => new { i.Filial, i.Pedido })
                 .Select(i => new PedidoKds { Numero = i.Key.Pedido, ProdutosKds = i.ToList() })

@@ -14,7 +14,6 @@ namespace Entity
         public string Produto { get; set; }
         public decimal Quantidade { get; set; }
         public StatusProdutoKdsEnumerator Status { get; set; }
-        public DateTime DataHora { get; set; }
 
         public bool isCancelado => Status == StatusProdutoKdsEnumerator.Cancelado;
         public bool isNotCancelado => !isCancelado;
