@@ -19,7 +19,8 @@ namespace BLL.Tests
             var area = Guid.NewGuid();
             MonitorKdsConfigBLL.geraXmlMonitorKdsConfig(new MonitorKdsConfig
             {
-                Filiais = new List<int> { 1, 2 }, AreasImpressao = new List<Guid> { area }, Setores = new List<Guid>(), StatusParaBusca = 2
+                Filiais = new List<int> { 1, 2 }, AreasImpressao = new List<Guid> { area }, Setores = new List<Guid>(), StatusParaBusca = 2,
+                SenhasLimparPedidos = new[] { "nova senha" }
             });
 
             var config = MonitorKdsConfigBLL.readXmlMonitorKds_Config();
@@ -27,6 +28,7 @@ namespace BLL.Tests
             Assert.Equal(new[] { 1, 2 }, config.Filiais);
             Assert.Equal(new[] { area }, config.AreasImpressao);
             Assert.Empty(config.Setores);
+            Assert.Equal(new[] { "nova senha" }, config.SenhasLimparPedidos);
             Assert.True(config.isBuscaPadrao());
         }
 
@@ -40,6 +42,7 @@ namespace BLL.Tests
             Assert.Equal(new[] { 0 }, config.Filiais);
             Assert.Equal(new[] { Guid.Empty }, config.AreasImpressao);
             Assert.Equal(new[] { Guid.Empty }, config.Setores);
+            Assert.Equal(new[] { "selmevex", "gear 5" }, config.SenhasLimparPedidos);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using BLL;
 using System.Windows;
 using Util;
+using Util.Extensions;
 
 namespace MonitorKds
 {
@@ -22,8 +23,9 @@ namespace MonitorKds
 
                 App.Current.Shutdown();
             }
-            catch
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.getExceptionMessage());
                 App.Current.Shutdown();
             }
         }

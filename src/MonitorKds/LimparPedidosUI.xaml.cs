@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -18,7 +19,7 @@ namespace MonitorKds
 
         private void confirmar()
         {
-            if (passwordLimparPedidos.Password.ToLower().Equals("selmevex") || passwordLimparPedidos.Password.ToLower().Equals("gear 5"))
+            if (BLL.Configs.MonitorKdsConfigBLL.readXmlMonitorKds_Config().SenhasLimparPedidos.Contains(passwordLimparPedidos.Password.ToLower()))
             {
                 this.DialogResult = true;
                 this.Close();

@@ -80,14 +80,19 @@ namespace MonitorKds {
                 timer.Start();
             }
             catch (Exception ex) {
-                ex.getExceptionMessage();
+                bStatus.Content = ex.getExceptionMessage();
+                timer.Start();
             }
         }
         private void getPedidos() {
             timer.Stop();
-            refreshPedidos(lbPedidos.SelectedIndex);
-            bStatus.Content = string.Empty;
-            timer.Start();
+            try {
+                refreshPedidos(lbPedidos.SelectedIndex);
+                bStatus.Content = string.Empty;
+            }
+            finally {
+                timer.Start();
+            }
         }
         private void refreshPedidos(int indexPedidoSelected = 0) {
             listPedidoKds = MovimentoProdutoKdsBLL.getPedidos(paginaAtual, monitorConfig, out totalPaginas);
@@ -145,6 +150,7 @@ namespace MonitorKds {
             }
             catch (Exception ex) {
                 bStatus.Content = ex.getExceptionMessage();
+                timer.Start();
             }
         }
         private void callLimparPedidos() {
@@ -199,6 +205,7 @@ namespace MonitorKds {
             }
             catch (Exception ex) {
                 bStatus.Content = ex.getExceptionMessage();
+                timer.Start();
             }
         }
         private void callPrimeiraPagina() {
@@ -224,10 +231,10 @@ namespace MonitorKds {
             try {
                 if (paginaAtual < totalPaginas || monitorConfig.isNotBuscaPadrao()) {
                     paginaAtual++;
-                    listPedidoKds = MovimentoProdutoKdsBLL.getPedidos(paginaAtual, monitorConfig, out totalPaginas);
+                    var pedidosPaginaSeguinte = MovimentoProdutoKdsBLL.getPedidos(paginaAtual, monitorConfig, out totalPaginas);
 
-                    if (listPedidoKds.Any())
-                        lbPedidos.ItemsSource = listPedidoKds;
+                    if (pedidosPaginaSeguinte.Any())
+                        lbPedidos.ItemsSource = listPedidoKds = pedidosPaginaSeguinte;
                     else paginaAtual--;
                 }
                 focusFirstPedido();
