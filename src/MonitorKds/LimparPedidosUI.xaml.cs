@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using BLL.Configs;
 
 namespace MonitorKds
 {
@@ -19,7 +20,7 @@ namespace MonitorKds
 
         private void confirmar()
         {
-            if (BLL.Configs.MonitorKdsConfigBLL.readXmlMonitorKds_Config().SenhasLimparPedidos.Contains(passwordLimparPedidos.Password.ToLower()))
+            if (MonitorKdsConfigBLL.readXmlMonitorKds_Config().SenhasLimparPedidos.Contains(passwordLimparPedidos.Password.ToLower()))
             {
                 this.DialogResult = true;
                 this.Close();
