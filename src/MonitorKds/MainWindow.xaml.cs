@@ -397,10 +397,10 @@ namespace MonitorKds {
         }
         private void lbPedidos_GotFocus(object sender, RoutedEventArgs e) {
             try {
-                var _i_ = e.OriginalSource.GetType().Equals(typeof(ListBoxItem))
+                var dataContext = e.OriginalSource.GetType().Equals(typeof(ListBoxItem))
                     ? ((ListBoxItem)e.OriginalSource).DataContext : null;
 
-                if (_i_ != null && _i_.GetType().Equals(typeof(PedidoKds))) {
+                if (dataContext != null && dataContext.GetType().Equals(typeof(PedidoKds))) {
                     var listBoxProdutosPedidoKdsSelected = getListBoxProdutosByPedidoKdsSelected();
                     listBoxProdutosPedidoKdsSelected.SelectedItem = null;
                     listBoxProdutosPedidoKdsSelected.UnselectAll();
@@ -503,8 +503,8 @@ namespace MonitorKds {
 
         private void returnFocusToPedido(KeyEventArgs e) {
             try {
-                var _i_ = ((ListBoxItem)e.OriginalSource).DataContext;
-                if (_i_.GetType().Equals(typeof(MovimentoProdutoKds))) {
+                var dataContext = ((ListBoxItem)e.OriginalSource).DataContext;
+                if (dataContext.GetType().Equals(typeof(MovimentoProdutoKds))) {
                     var listBoxProdutosPedidoKdsSelected = getListBoxProdutosByPedidoKdsSelected();
 
                     if (listBoxProdutosPedidoKdsSelected.SelectedIndex.isZero()) {
