@@ -563,17 +563,17 @@ namespace MonitorKds {
         public static T GetDescendantByType<T>(Visual element) where T : Visual {
             if (element == null) return default(T);
             if (element.GetType().Equals(typeof(T)))
-                return (T)(object)element;
+                return (T)element;
             Visual foundElement = null;
             if (element is FrameworkElement)
                 (element as FrameworkElement).ApplyTemplate();
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(element); i++) {
                 Visual visual = (Visual)VisualTreeHelper.GetChild(element, i);
-                foundElement = (Visual)GetDescendantByType<T>(visual);
+                foundElement = GetDescendantByType<T>(visual);
                 if (foundElement != null)
-                    return (T)(object)foundElement;
+                    return (T)foundElement;
             }
-            return (T)(object)foundElement;
+            return (T)foundElement;
         }
         private void UniformGrid_PreviewMouseUp(object sender, MouseButtonEventArgs e) {
             if (e.OriginalSource.GetType().Equals(typeof(ScrollViewer))) {
