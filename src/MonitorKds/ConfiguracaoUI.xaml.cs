@@ -54,21 +54,21 @@ namespace MonitorKds
         {
             monitorConfig.AreasImpressao = (!listAreaImpressaoSelected.isEmpty()) 
                 ? listAreaImpressaoSelected.Where(i => i.Ide.isNotEmpty()).Select(i => i.Ide).ToList() 
-                : monitorConfig.AreasImpressao = new List<System.Guid>() { System.Guid.Empty };
+                : new List<System.Guid>() { System.Guid.Empty };
         }
 
         private void saveSetor()
         {
             monitorConfig.Setores = (!listSetorSelected.isEmpty())
                 ? listSetorSelected.Where(i => i.Ide.isNotEmpty()).Select(i => i.Ide).ToList()
-                : monitorConfig.Setores = new List<System.Guid>() { System.Guid.Empty };
+                : new List<System.Guid>() { System.Guid.Empty };
         }
 
         private void saveFilial()
         {
             monitorConfig.Filiais = (!listFilialSelected.isEmpty())
                 ? listFilialSelected.Where(i => i.Codigo.isNotZero()).Select(i => i.Codigo).ToList()
-                : monitorConfig.Filiais = new List<int>() { 0 };
+                : new List<int>() { 0 };
         }
 
         private string getQtdeSelecionada<T>(List<T> list)
