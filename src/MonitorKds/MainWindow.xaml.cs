@@ -372,9 +372,8 @@ namespace MonitorKds {
                 e.Handled = true;
                 var listBoxProdutosPedidoKdsSelected = getListBoxProdutosByPedidoKdsSelected();
                 listBoxProdutosPedidoKdsSelected.UnselectAll();
-                var index = lbPedidos.SelectedIndex;
-                if (index.Equals(listPedidoKds.Count - 1)) lbPedidos.SelectedIndex = 0;
-                else lbPedidos.SelectedIndex = ++lbPedidos.SelectedIndex;
+                if (lbPedidos.SelectedIndex.Equals(listPedidoKds.Count - 1)) lbPedidos.SelectedIndex = 0;
+                else lbPedidos.SelectedIndex++;
                 setFocus();
             }
             catch (Exception ex) {
@@ -388,7 +387,7 @@ namespace MonitorKds {
                 listBoxProdutosPedidoKdsSelected.UnselectAll();
 
                 if (lbPedidos.SelectedIndex.isZero()) lbPedidos.SelectedIndex = (listPedidoKds.Count - 1);
-                else lbPedidos.SelectedIndex = --lbPedidos.SelectedIndex;
+                else lbPedidos.SelectedIndex--;
                 setFocus();
             }
             catch (Exception ex) {
