@@ -75,9 +75,9 @@ namespace MonitorKds
         {
             return list.Count.isNotZero() ? string.Format("Selecionado(s): {0}", list.Count) : "Sem configuração";
         }
-        private void getNomeAreaImpressaoDefault() => areaImpressaoDefault.Nome = getQtdeSelecionada<Area_Impressao>(listAreaImpressaoSelected);
-        private void getNomeSetorDefault() => setorDefault.Nome = getQtdeSelecionada<Setor>(listSetorSelected);
-        private void getNomeFilialDefault() => filialDefault.Nome = getQtdeSelecionada<Filial>(listFilialSelected);
+        private void setNomeAreaImpressaoDefault() => areaImpressaoDefault.Nome = getQtdeSelecionada<Area_Impressao>(listAreaImpressaoSelected);
+        private void setNomeSetorDefault() => setorDefault.Nome = getQtdeSelecionada<Setor>(listSetorSelected);
+        private void setNomeFilialDefault() => filialDefault.Nome = getQtdeSelecionada<Filial>(listFilialSelected);
 
         private void fillComboBoxAreaImpressao()
         {
@@ -92,7 +92,7 @@ namespace MonitorKds
 
             cbAreaImpressao.ItemsSource = ds;
             refreshComboBoxAreaImpressao();
-            getNomeAreaImpressaoDefault();
+            setNomeAreaImpressaoDefault();
         }
 
         private void cbAreaImpressao_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -141,7 +141,7 @@ namespace MonitorKds
                 if (!listAreaImpressaoSelected.Any(i => i.Ide.Equals(areaImpressao.Ide)))
                 {
                     listAreaImpressaoSelected.Add(areaImpressao);
-                    getNomeAreaImpressaoDefault();
+                    setNomeAreaImpressaoDefault();
                 }
 
                 areaImpressaoDefault.isSelected = true;
@@ -151,7 +151,7 @@ namespace MonitorKds
         private void removeAreaImpressao(Area_Impressao areaImpressao)
         {
             listAreaImpressaoSelected.Remove(areaImpressao);
-            getNomeAreaImpressaoDefault();
+            setNomeAreaImpressaoDefault();
             refreshComboBoxAreaImpressao();
         }
 
@@ -175,7 +175,7 @@ namespace MonitorKds
 
             cbSetores.ItemsSource = ds;
             refreshComboBoxSetor();
-            getNomeSetorDefault();
+            setNomeSetorDefault();
         }
         private void cbSetores_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -223,7 +223,7 @@ namespace MonitorKds
                 if (!listSetorSelected.Any(i => i.Ide.Equals(setor.Ide)))
                 {
                     listSetorSelected.Add(setor);
-                    getNomeSetorDefault();
+                    setNomeSetorDefault();
                 }
 
                 setorDefault.isSelected = true;
@@ -233,7 +233,7 @@ namespace MonitorKds
         private void removeSetor(Setor setor)
         {
             listSetorSelected.Remove(setor);
-            getNomeSetorDefault();
+            setNomeSetorDefault();
             refreshComboBoxSetor();
         }        
 
@@ -256,7 +256,7 @@ namespace MonitorKds
             }
             
             cbFiliais.ItemsSource = ds;
-            getNomeFilialDefault();
+            setNomeFilialDefault();
             refreshComboBoxFilial();
         }
 
@@ -296,7 +296,7 @@ namespace MonitorKds
                 if (!listFilialSelected.Any(i => i.Codigo.Equals(filial.Codigo)))
                 {
                     listFilialSelected.Add(filial);
-                    getNomeFilialDefault();
+                    setNomeFilialDefault();
                 }
 
                 filialDefault.isSelected = true;
@@ -306,7 +306,7 @@ namespace MonitorKds
         private void removeFilial(Filial filial)
         {
             listFilialSelected.Remove(filial);
-            getNomeFilialDefault();
+            setNomeFilialDefault();
             refreshComboBoxFilial();
         }
 
